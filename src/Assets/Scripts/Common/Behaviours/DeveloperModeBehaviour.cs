@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Common.Behaviours
+{
+    public class DeveloperModeBehaviour : MonoBehaviour
+    {
+        public static DeveloperModeBehaviour Instance => FindObjectOfType<DeveloperModeBehaviour>();
+
+        public bool isDeveloper;
+    }
+}

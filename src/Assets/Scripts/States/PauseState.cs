@@ -1,0 +1,19 @@
+using Common.Managers.States;
+
+namespace States
+{
+    public class PauseStateStartParameter : StartParameter
+    {
+        public bool canSave;
+        public bool allowTimeChange;
+        public bool allowMoveModeChange;
+        public string categoryToOpen;
+    }
+
+    public class PauseState : State
+    {
+        public PauseStateStartParameter parameter;
+
+        public override void StartState(StartParameter parameter) => this.parameter = (PauseStateStartParameter)parameter;
+    }
+}

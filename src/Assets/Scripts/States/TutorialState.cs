@@ -1,0 +1,6 @@
+using Common.Managers.States;
+
+namespace States
+{
+    public class TutorialState : State { }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Uniblocks voxel engine: no world exists here, so a save asked for is only counted.
+namespace Uniblocks
+{
+    public static class Engine
+    {
+        public static int saves;
+
+        public static void SaveWorldInstant() => saves++;
+    }
+}
