@@ -1,4 +1,4 @@
-// Stand-in for the Uniblocks voxel engine: no world exists here, so a save asked for is only counted.
+// Stand-in for the Uniblocks voxel engine: no world exists here, so saves are only counted.
 namespace Uniblocks
 {
     public static class Engine

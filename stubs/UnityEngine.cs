@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: only the members this project calls, plus the host's loop (Host) that Unity would run.
+// Stand-in for the Unity engine: the members this project calls, and the host's loop (Host).
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,9 +16,9 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        internal List<Component> components = new List<Component>();
+        internal List<Component> components = new();
         public Transform transform;
-        public bool activeSelf { get; private set; } = true;
+        public bool activeSelf = true;
         public GameObject gameObject => this;
 
         public GameObject(string name)
@@ -30,16 +30,18 @@ namespace UnityEngine
 
         public void SetActive(bool value) => activeSelf = value;
 
-        public T AddComponent<T>() where T : Component, new()
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(System.Type type)
         {
-            var component = new T { gameObject = this };
+            var component = (Component)System.Activator.CreateInstance(type);
+            component.gameObject = this;
             components.Add(component);
             return component;
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public T GetComponentInChildren<T>() => GetComponent<T>() is T found ? found
-            : transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
+        public T GetComponentInChildren<T>() => GetComponent<T>() is T found ? found : transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 
         internal GameObject Copy(Transform parent)
         {
@@ -79,8 +81,8 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        internal List<Transform> children = new List<Transform>();
-        public Transform parent { get; internal set; }
+        internal List<Transform> children = new();
+        public Transform parent;
         public Vector3 position, eulerAngles, localScale = Vector3.one;
 
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -99,21 +101,19 @@ namespace UnityEngine
 
     public class Canvas : Behaviour { }
     public class Animator : Behaviour { }
-
     public class CanvasGroup : Component { public float alpha = 1; }
 
     public class Sprite : Object { public Texture2D texture; }
-
     public class Texture2D : Object { public int width, height; }
 
     public record struct Vector2(float x, float y);
 
     public record struct Vector3(float x, float y, float z)
     {
-        public static Vector3 zero => new Vector3(0, 0, 0);
-        public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 operator *(Vector3 v, float f) => new Vector3(v.x * f, v.y * f, v.z * f);
+        public static Vector3 zero => new(0, 0, 0);
+        public static Vector3 one => new(1, 1, 1);
+        public static Vector3 forward => new(0, 0, 1);
+        public static Vector3 operator *(Vector3 v, float f) => new(v.x * f, v.y * f, v.z * f);
         public static float Distance(Vector3 a, Vector3 b) => System.Numerics.Vector3.Distance(new(a.x, a.y, a.z), new(b.x, b.y, b.z));
     }
 
@@ -131,7 +131,7 @@ namespace UnityEngine
 
     public static class Host
     {
-        public static readonly List<GameObject> scene = new List<GameObject>();
+        public static readonly List<GameObject> scene = new();
         internal static readonly List<(IEnumerator routine, float at, int frame)> routines = new();
         static int frame;
 
@@ -148,7 +148,7 @@ namespace UnityEngine
             Time.deltaTime = seconds;
             Time.time += seconds;
             foreach (var behaviour in scene.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList())
-                behaviour.GetType().GetMethod("Update", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(behaviour, null);
+                behaviour.GetType().GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(behaviour, null);
             foreach (var due in routines.Where(r => r.at <= Time.time && r.frame < frame).ToList())
             {
                 routines.Remove(due);
@@ -171,7 +171,7 @@ namespace UnityEngine.UI
         public Sprite sprite;
         public Color color;
         public float fillAmount;
-        public RectTransform rectTransform = new RectTransform();
+        public RectTransform rectTransform = new();
     }
 
     public class Text : Behaviour
@@ -183,7 +183,7 @@ namespace UnityEngine.UI
     public class Button : Behaviour
     {
         public bool interactable = true;
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick = new();
 
         public class ButtonClickedEvent
         {
@@ -198,13 +198,6 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData { }
 
-    public interface IPointerDownHandler
-    {
-        void OnPointerDown(PointerEventData eventData);
-    }
-
-    public interface IPointerUpHandler
-    {
-        void OnPointerUp(PointerEventData eventData);
-    }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
 }

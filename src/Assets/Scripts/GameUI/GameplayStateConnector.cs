@@ -19,17 +19,11 @@ namespace GameUI
         public HoldButton attackButton;
 
         public void SetButtonVisibility(GameplayActionButton button, bool visible) => actionButtons[(int)button].gameObject.SetActive(visible);
-
         public void SetButtonAvaibility(GameplayActionButton button, bool available) => actionButtons[(int)button].interactable = available;
-
         public void UpdateHealth(int hp, int max) => ShowValue(hpAnimator, hp, max);
-
         public void UpdateArmor(int value, int max) => ShowValue(armorAnimator, value, max);
-
         public void UpdateArrows(int count, int max) => ShowValue(arrowsAnimator, count, max);
-
         public void UpdateTime(float timeOfDay) => timeText.text = System.TimeSpan.FromDays(timeOfDay).ToString(@"hh\:mm");
-
         void ShowValue(Animator animator, int value, int max) => animator.GetComponentInChildren<Text>().text = value + "/" + max;
     }
 }

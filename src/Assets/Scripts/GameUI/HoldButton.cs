@@ -8,7 +8,6 @@ namespace GameUI
         public bool pressed;
 
         public void OnPointerDown(PointerEventData eventData) => pressed = true;
-
         public void OnPointerUp(PointerEventData eventData) => pressed = false;
     }
 }

@@ -4,10 +4,7 @@ namespace Gameplay
 {
     public class SunController : MonoBehaviour
     {
-        public float currentTimeOfDay;
-        public float dayStartTime;
-        public float nightStartTime;
-        public float secondsInFullDay;
+        public float currentTimeOfDay, dayStartTime, nightStartTime, secondsInFullDay;
 
         void Update() => currentTimeOfDay = (currentTimeOfDay + Time.deltaTime / secondsInFullDay) % 1;
     }

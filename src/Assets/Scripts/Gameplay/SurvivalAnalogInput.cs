@@ -8,11 +8,7 @@ namespace Gameplay
         public GameObject analog;
         public HoldButton attackButton;
 
-        public void SetAnalog(GameObject analog, HoldButton attackButton)
-        {
-            this.analog = analog;
-            this.attackButton = attackButton;
-        }
+        public void SetAnalog(GameObject analog, HoldButton attackButton) => (this.analog, this.attackButton) = (analog, attackButton);
 
         public void SetActive(bool active)
         {

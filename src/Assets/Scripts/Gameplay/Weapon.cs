@@ -15,15 +15,12 @@ namespace Gameplay
 
     public class ArmedPlayer : MonoBehaviour
     {
-        public List<Weapon> weapons = new List<Weapon>();
+        public List<Weapon> weapons = new();
         public int current;
 
         public bool HasMoreThan1Weapons() => weapons.Count > 1;
-
         public void SwitchToNextWeapon() => SwitchTo((current + 1) % weapons.Count);
-
         public void SwitchToPreviousWeapon() => SwitchTo((current + weapons.Count - 1) % weapons.Count);
-
         public void OnShootPress(bool pressed) => weapons[current].triggerPressed = pressed;
 
         void SwitchTo(int index)

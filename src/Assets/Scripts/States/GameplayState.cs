@@ -24,9 +24,7 @@ namespace States
         }
 
         protected abstract void OnPause();
-
         protected abstract void ShowCrosspromo();
-
         public abstract void EnableMoveModeChange(bool enable, bool fallButtonEnable = false);
 
         protected virtual void DevHideUI()

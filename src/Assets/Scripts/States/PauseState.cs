@@ -4,9 +4,7 @@ namespace States
 {
     public class PauseStateStartParameter : StartParameter
     {
-        public bool canSave;
-        public bool allowTimeChange;
-        public bool allowMoveModeChange;
+        public bool canSave, allowTimeChange, allowMoveModeChange;
         public string categoryToOpen;
     }
 

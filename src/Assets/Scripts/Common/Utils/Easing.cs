@@ -12,12 +12,7 @@ namespace Common.Utils
             return from + (to - from) * (type == EaseType.OutBack ? OutBack(t) : InOutBounce(t));
         }
 
-        static float OutBack(float t)
-        {
-            const float s = 1.70158f;
-            t -= 1;
-            return t * t * ((s + 1) * t + s) + 1;
-        }
+        static float OutBack(float t) => (t - 1) * (t - 1) * (2.70158f * (t - 1) + 1.70158f) + 1;
 
         static float InOutBounce(float t) => t < 0.5f ? (1 - OutBounce(1 - 2 * t)) / 2 : (1 + OutBounce(2 * t - 1)) / 2;
 

@@ -7,17 +7,14 @@ namespace Common.Managers.States
     public class State : UnityEngine.MonoBehaviour
     {
         public virtual void StartState(StartParameter parameter) { }
-
         public virtual void UpdateState() { }
-
         public virtual void FreezeState() { }
-
         public virtual void UnfreezeState() { }
     }
 
     public class StateMachineManager : Manager
     {
-        private readonly Stack<State> states = new Stack<State>();
+        private readonly Stack<State> states = new();
 
         public State currentState => states.Count > 0 ? states.Peek() : null;
 
