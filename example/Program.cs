@@ -83,11 +83,12 @@ public static class Scene
     // Frames of 0.1 s, closing the tutorial as a player would.
     public static void Run(float seconds)
     {
+        var machine = Manager.Get<StateMachineManager>();
         for (; seconds > 0.01f; seconds -= 0.1f)
         {
             Host.Frame(0.1f);
-            if (Manager.Get<StateMachineManager>().currentState is TutorialState)
-                Manager.Get<StateMachineManager>().PopState();
+            if (machine.currentState is TutorialState)
+                machine.PopState();
         }
     }
 
