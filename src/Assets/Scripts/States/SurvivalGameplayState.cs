@@ -246,8 +246,7 @@ namespace States
         protected override void OnPause()
         {
             var isNight = Manager.Get<SurvivalManager>().SurvivalTimeOfDay() == GlobalSettings.TimeOfDay.NIGHT;
-            var e = Manager.Get<StateMachineManager>();
-            e.PushState<PauseState>(new PauseStateStartParameter()
+            Manager.Get<StateMachineManager>().PushState<PauseState>(new PauseStateStartParameter()
             {
                 canSave = !isNight,
                 allowTimeChange = DeveloperModeBehaviour.Instance.isDeveloper,
@@ -315,7 +314,7 @@ namespace States
  
         public void ShowBulletsAmount(int current, int max)
         {
-            var progress = 1f - (float)current / (float)max;
+            var progress = 1f - (float)current / max;
             connector.attackButtonCooldown.fillAmount = progress;
             connector.attackButtonCooldown.color = new Color(0.13f, 0.13f, 0.13f, 0.4f);
         }
