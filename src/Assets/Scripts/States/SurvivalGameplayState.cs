@@ -73,7 +73,7 @@ namespace States
  
             connector.leftWeaponButton.onClick.AddListener(OnLeftWeapon);
             connector.rightWeaponButton.onClick.AddListener(OnRightWeapon);
-            DisableWeaponsIfNight();
+            DisableWeaponsIfDay();
         }
 
         public void SetCrosshairSprite (Sprite sprite)
@@ -253,7 +253,7 @@ namespace States
                 allowMoveModeChange = DeveloperModeBehaviour.Instance.isDeveloper,
                 categoryToOpen = null
             });
-            DisableWeaponsIfNight();
+            DisableWeaponsIfDay();
         }
 
         void ShowTutorial()
@@ -412,7 +412,7 @@ namespace States
             connector.crosshairNight.SetActive(false);
             connector.shootingPanel.SetActive(false);
 
-            DisableWeaponsIfNight();
+            DisableWeaponsIfDay();
         }
  
         public override void FreezeState()
@@ -433,10 +433,10 @@ namespace States
             }
  
             base.UnfreezeState();
-            DisableWeaponsIfNight();
+            DisableWeaponsIfDay();
         }
 
-        void DisableWeaponsIfNight()
+        void DisableWeaponsIfDay()
         {
             var isNight = Manager.Get<SurvivalManager>().SurvivalTimeOfDay() == GlobalSettings.TimeOfDay.NIGHT;
             if (!isNight) {
