@@ -13,7 +13,7 @@ using static Scene;
 using static UnityEngine.Object;
 
 // One class, as the scene is static.
-public class JobTests
+public class SurvivalGameplayStateTests
 {
     static GameplayStateConnector c;
     static StateMachineManager machine => Manager.Get<StateMachineManager>();
